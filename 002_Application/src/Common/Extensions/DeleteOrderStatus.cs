@@ -1,0 +1,7 @@
+using Domain.Entities;
+
+namespace Application.Common.Extensions;
+
+// ── Result type ──────────────────────────────────────────────────────────────
+
+public enum DeleteOrderStatus { Success, NotFound, InvalidDocType, Error }
