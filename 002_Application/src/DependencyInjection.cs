@@ -2,6 +2,8 @@ using System.Reflection;
 using Application.Common.Repositories;
 using Application.Common.Services.CodingManager;
 using Application.Common.Services.CurrentUser;
+using Application.Common.Services.FileDocumentManager;
+using Application.Common.Services.FileImageManager;
 using Application.Common.Services.IdentityManager;
 using Application.Common.Services.InvoiceDocumentManager;
 using Application.Common.Services.InvoiceManager;
@@ -12,7 +14,20 @@ using Application.Common.Services.OrdersListPageManager;
 using Application.Common.Services.ProductProfileManager;
 using Application.Common.Services.ReceiptTransferManager;
 using Application.Common.Services.ReceiptVoucherManager;
+using Application.Common.Services.SecurityManager;
 using Application.Common.Services.WaybillManager;
+using Application.Features.CodingManager;
+using Application.Features.FileStorageManager;
+using Application.Features.IdentityManager;
+using Application.Features.InvoiceDocumentManager;
+using Application.Features.InvoiceManager;
+using Application.Features.InvoicePageManager;
+using Application.Features.KalaInventoryManager;
+using Application.Features.LedgerManager;
+using Application.Features.OrdersListPageManager;
+using Application.Features.ProductProfileManager;
+using Application.Features.SecurityManager;
+using Application.Features.WaybillManager;
 using FluentValidation;
 using MediatR;
 using Microsoft.Extensions.DependencyInjection;
@@ -43,6 +58,7 @@ public static class DependencyInjection
         services.AddScoped<IInvoicePageService, InvoicePageService>();
         services.AddScoped<ICurrentUserService, CurrentUserService>();
         services.AddScoped<IPermissionCheckService, PermissionCheckService>();
+        services.AddScoped<ISecurityService, SecurityService>();
         services.AddScoped<IInvoiceLookupService, InvoiceLookupService>();
         services.AddScoped<ISettingListResolverService, SettingListResolverService>();
         services.AddScoped<IUserGroupResolverService, UserGroupResolverService>();
@@ -53,6 +69,8 @@ public static class DependencyInjection
         services.AddScoped<IProductProfileService, ProductProfileService>();
         services.AddScoped<IOrdersListPageService, OrdersListPageService>();
         services.AddScoped<IKalaInventoryService, KalaInventoryService>();
+        services.AddScoped<IFileImageService, FileImageService>();
+        services.AddScoped<IFileDocumentService, FileDocumentService>();
         // Adds every FluentValidation validator found in this assembly; the library's default
         // lifetime is scoped.
         services.AddValidatorsFromAssemblies(new[] { Assembly.GetExecutingAssembly() });

@@ -15,8 +15,10 @@ namespace Infrastructure.DataAccessManager.EFCore.Contexts;
 /// Context for the whole schema. Identity tables come from the IdentityDbContext base; the rest are
 /// mapped here by convention or by the explicit calls in OnModelCreating.
 /// </summary>
-public class DataContext(DbContextOptions<DataContext> options) : IdentityDbContext(options)
+public class DataContext(DbContextOptions<DataContext> options) : IdentityDbContext(options), IQueryContext
 {
+    public IQueryable<T> FromSqlInterpolated<T>(FormattableString sql) where T : class => Set<T>().FromSqlInterpolated(sql);
+
     public DbSet<Users> Users { get; set; }
     public DbSet<FileImage> FileImage { get; set; }
     public DbSet<FileDocument> FileDocument { get; set; }
@@ -36,6 +38,7 @@ public class DataContext(DbContextOptions<DataContext> options) : IdentityDbCont
     public DbSet<AccDocumentHavaleh> AccDocumentHavalehs => Set<AccDocumentHavaleh>();
 
     public DbSet<AppUser> AppUsers { get; set; }
+    public DbSet<UserGroupPermission> UserGroupPermissions { get; set; }
     public DbSet<Factor> Factors { get; set; }
     public DbSet<FactorMoreInfo> FactorMoreInfos { get; set; }
     public DbSet<FactorFast> FactorFasts { get; set; }

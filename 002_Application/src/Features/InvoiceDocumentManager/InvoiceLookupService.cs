@@ -188,8 +188,9 @@ public class InvoiceLookupService : IInvoiceLookupService
     {
         // The setting is read once per call and used both in the SQL filter and in the price
         // choice below.
-        var priceTypeId = await _settingListResolverService
-            .GetSettingValueAsync<int?>("PriceTypeId");
+        var priceTypeSetting = await _settingListResolverService
+            .GetSettingItemValueAsync("PriceTypeId", currentUserId);
+        int? priceTypeId = int.TryParse(priceTypeSetting, out var parsedPriceTypeId) ? parsedPriceTypeId : null;
 
         var products = await _context.Set<KalaView>()
             .Where(kv => kv.KalaGroupID == groupKalaId)

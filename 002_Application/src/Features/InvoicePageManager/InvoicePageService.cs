@@ -12,11 +12,11 @@ namespace Application.Features.InvoicePageManager
 {
     public class InvoicePageService : IInvoicePageService
     {
-        private readonly QueryContext _context;
+        private readonly DataContext _context;
         private readonly ISettingListResolverService _settingListResolverService;
 
         public InvoicePageService(
-            QueryContext context,
+            DataContext context,
             ISettingListResolverService settingListResolverService)
         {
             _context = context;

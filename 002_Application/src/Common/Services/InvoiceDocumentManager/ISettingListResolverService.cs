@@ -40,5 +40,5 @@ public interface ISettingListResolverService
     /// <summary>
     /// واکشی آخرین سال مالی (کل).
     /// </summary>
-    Task<FinancialYearItemDto> GetLatestFinancialYearAsync();
+    Task<FinancialYearItemDto?> GetLatestFinancialYearAsync();
 }

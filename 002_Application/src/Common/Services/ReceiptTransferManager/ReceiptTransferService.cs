@@ -19,12 +19,12 @@ namespace Application.Common.Services.ReceiptTransferManager
         private const int HAVALEH_TYPE_RECEIVED = 2;
         private const int HAVALEH_SUBSYSTEM_ID = 7;
 
-        private readonly QueryContext _context;
+        private readonly DataContext _context;
         private readonly ISettingListResolverService _settingListResolverService;
         private readonly ILogger<ReceiptTransferService> _logger;
 
         public ReceiptTransferService(
-            QueryContext context,
+            DataContext context,
             ISettingListResolverService settingListResolverService,
             ILogger<ReceiptTransferService> logger)
         {

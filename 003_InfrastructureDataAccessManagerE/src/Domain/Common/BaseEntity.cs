@@ -1,0 +1,8 @@
+namespace Domain.Common;
+
+/// <summary>
+/// Base of the entities the command repository handles.
+/// </summary>
+public abstract class BaseEntity
+{
+}
