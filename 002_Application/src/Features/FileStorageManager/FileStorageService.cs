@@ -4,12 +4,14 @@ using Domain.Entities;
 using Infrastructure.DataAccessManager.EFCore.Contexts;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
+using Microsoft.Extensions.Hosting;
 
 namespace Application.Features.FileStorageManager;
 
 /// <summary>
-/// Keeps the bytes of each upload under a new unique name in the folder the setting names, and a
-/// row of type TFile with the original name, extension, size, description and creator.
+/// Keeps the bytes of each upload under a new unique name in the folder the setting names (under
+/// the content root), and a row of type TFile with the original name, extension, size,
+/// description and creator.
 /// </summary>
 public abstract class FileStorageService<TFile>(DataContext context, string folder) where TFile : StoredFile, new()
 {
@@ -44,8 +46,8 @@ public abstract class FileStorageService<TFile>(DataContext context, string fold
     }
 }
 
-public class FileImageService(DataContext context, IConfiguration configuration)
-    : FileStorageService<FileImage>(context, configuration["FileStorage:ImageFolder"]!), IFileImageService;
+public class FileImageService(DataContext context, IConfiguration configuration, IHostEnvironment environment)
+    : FileStorageService<FileImage>(context, Path.Combine(environment.ContentRootPath, configuration["FileStorage:ImageFolder"]!)), IFileImageService;
 
-public class FileDocumentService(DataContext context, IConfiguration configuration)
-    : FileStorageService<FileDocument>(context, configuration["FileStorage:DocumentFolder"]!), IFileDocumentService;
+public class FileDocumentService(DataContext context, IConfiguration configuration, IHostEnvironment environment)
+    : FileStorageService<FileDocument>(context, Path.Combine(environment.ContentRootPath, configuration["FileStorage:DocumentFolder"]!)), IFileDocumentService;
