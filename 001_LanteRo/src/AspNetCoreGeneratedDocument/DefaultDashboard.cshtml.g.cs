@@ -1,4 +1,5 @@
 #pragma warning disable 1591
+[assembly: global::Microsoft.AspNetCore.Razor.Hosting.RazorCompiledItemAttribute(typeof(AspNetCoreGeneratedDocument.FrontEnd_Pages_Dashboards_DefaultDashboard), @"mvc.1.0.razor-page", @"/FrontEnd/Pages/Dashboards/DefaultDashboard.cshtml")]
 
 namespace AspNetCoreGeneratedDocument
 {

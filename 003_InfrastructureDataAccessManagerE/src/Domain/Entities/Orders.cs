@@ -88,6 +88,7 @@ public class StoreRecieptFactor
 public class AppUser
 {
     public int ID { get; set; }
+    public string? Name { get; set; }
     public int? UserGroupID { get; set; }
 }
 
