@@ -55,6 +55,7 @@ public class DataContext(DbContextOptions<DataContext> options) : IdentityDbCont
     public DbSet<AccDocument> AccDocuments { get; set; }
     public DbSet<AccDocumentDetail> AccDocumentDetails { get; set; }
     public DbSet<AccDocumentFactorGhabz> AccDocumentFactorGhabzs { get; set; }
+    public DbSet<AccountUser> AccountUsers { get; set; }
 
     public DbSet<KalaView> KalaViews { get; set; }
 

@@ -143,7 +143,7 @@ public class ReceiptTransferController : ControllerBase
 
     [HttpDelete]
     [Route("{id:int}")]
-    public IActionResult Delete(int id)
+    public async Task<IActionResult> Delete(int id)
     {
         try
         {
@@ -152,7 +152,8 @@ public class ReceiptTransferController : ControllerBase
                 return BadRequest(new { code = 400, message = "شناسه نامعتبر است" });
             }
 
-            return Ok(new { code = 200, message = "Success" });
+            var result = await _receiptTransferService.DeleteAsync(id, _currentUserService.GetCurrentUserId());
+            return ToActionResult(result);
         }
         catch (Exception ex)
         {

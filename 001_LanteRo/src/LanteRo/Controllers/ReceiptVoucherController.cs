@@ -157,7 +157,7 @@ public class ReceiptVoucherController : ControllerBase
 
     [HttpDelete]
     [Route("{id:int}")]
-    public IActionResult Delete(int id)
+    public async Task<IActionResult> Delete(int id)
     {
         try
         {
@@ -166,7 +166,8 @@ public class ReceiptVoucherController : ControllerBase
                 return BadRequest(new { code = 400, message = "شناسه نامعتبر است" });
             }
 
-            return Ok(new { code = 200, message = "Success" });
+            var result = await _receiptVoucherService.DeleteAsync(id, _currentUserService.GetCurrentUserId());
+            return ToActionResult(result);
         }
         catch (Exception ex)
         {

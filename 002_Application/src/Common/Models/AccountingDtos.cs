@@ -15,6 +15,9 @@ public class SubmitReceiptTransferRequest
 
 public class AccountListItemDto
 {
+    public int Id { get; set; }
+    public string Code { get; set; } = "";
+    public string Name { get; set; } = "";
 }
 
 public class AccountItemDto
@@ -23,10 +26,14 @@ public class AccountItemDto
 
 public class BankAccountListItemDto
 {
+    public int Id { get; set; }
+    public string Name { get; set; } = "";
+    public string BankName { get; set; } = "";
 }
 
 public class BankNameListItemDto
 {
+    public string Name { get; set; } = "";
 }
 
 public class DefaultAccountsStatusDto
@@ -36,12 +43,34 @@ public class DefaultAccountsStatusDto
     public bool HasTakhfif { get; set; }
 }
 
+/// <summary>ورودی فرم قبض دریافت: نقد، چک‌ها، واریز به حساب بانکی و تخفیف.</summary>
 public class SubmitReceiptVoucherRequest
 {
+    public int PayerAccountId { get; set; }
+    public string? ReceiptNumber { get; set; }
+    public string? ReceiptDate { get; set; }
+    public string? ReceiptTime { get; set; }
+    public string? Description { get; set; }
+    public decimal CashAmount { get; set; }
+    public List<ReceiptVoucherChequeDto> Cheques { get; set; } = [];
+    public decimal DepositAmount { get; set; }
+    public int? DepositBankAccountId { get; set; }
+    public decimal DiscountAmount { get; set; }
+}
+
+public class ReceiptVoucherChequeDto
+{
+    public string? BankName { get; set; }
+    public string? ChequeNumber { get; set; }
+    public string? DueDate { get; set; }
+    public decimal Amount { get; set; }
 }
 
 public class ReceiptVoucherSubmitResultDto
 {
+    public int Id { get; set; }
+    public int ReceiptNumber { get; set; }
+    public decimal TotalAmount { get; set; }
 }
 
 public class LedgerDetailResultDto

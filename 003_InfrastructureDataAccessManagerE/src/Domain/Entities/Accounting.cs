@@ -48,6 +48,8 @@ public class AccDocumentHavaleh
 public class AccDocumentFactorGhabz
 {
     public int ID { get; set; }
+    public int AccDocumentID { get; set; }
+    public int? GhabzID { get; set; }
 }
 
 /// <summary>حواله (دریافتی/پرداختی).</summary>
@@ -75,16 +77,47 @@ public class Havaleh
 public class Ghabz
 {
     public int ID { get; set; }
+    public int Number { get; set; }
+    public int HesabId { get; set; }
+    public string? Date { get; set; }
+    public string? Time { get; set; }
+    public string? Desc { get; set; }
+    public decimal Price { get; set; }
+    public int? FinancialYearId { get; set; }
+    public int? CreatedUser { get; set; }
+    public string? CreatedTime { get; set; }
 }
 
+/// <summary>ردیف قبض: نقد (1)، چک (2)، واریز به بانک (3) یا تخفیف (4) با طرف حساب آن.</summary>
 public class GhabzDetail
 {
     public int ID { get; set; }
+    public int GhabzID { get; set; }
+    public int Type { get; set; }
+    public int HesabID { get; set; }
+    public decimal Price { get; set; }
+    public int? BankId { get; set; }
+    public string? BankName { get; set; }
+    public string? ChequeNumber { get; set; }
+    public string? DueDate { get; set; }
 }
 
+/// <summary>وضعیت چک دریافتی قبض.</summary>
 public class ChequeStateGhabz
 {
     public int ID { get; set; }
+    public int GhabzDetailID { get; set; }
+    public int State { get; set; }
+    public string? Date { get; set; }
+}
+
+/// <summary>حساب‌هایی که گروه کاربری مجاز به استفاده از آن‌هاست.</summary>
+[Table("AccountUser")]
+public class AccountUser
+{
+    public int ID { get; set; }
+    public int UserGroupID { get; set; }
+    public int HesabID { get; set; }
 }
 
 /// <summary>سال مالی؛ State تهی به معنی باز است.</summary>
@@ -107,11 +140,15 @@ public class HesabBankShakhsiView
     public int ID { get; set; }
     public int? ControlNaghdinegiId { get; set; }
     public string? HesabName { get; set; }
+    public string? BankName { get; set; }
+    public int? TypeGId { get; set; }
 }
 
 /// <summary>حساب (طرف حساب)، با کلید ID.</summary>
 public class HesabView
 {
     public int ID { get; set; }
+    public string? Code { get; set; }
     public string? FullName { get; set; }
+    public int? PClasId { get; set; }
 }

@@ -21,4 +21,7 @@ public interface IReceiptTransferService
     /// پارامتر currentUserId از RAD App (CurrentUser) دریافت می‌شود.
     /// </summary>
     Task<OperationResult<int>> SubmitAsync(SubmitReceiptTransferRequest request, int currentUserId);
+
+    /// <summary>حذف دریافت حواله کاربر با سند حسابداری و ارتباط‌های آن.</summary>
+    Task<OperationResult<bool>> DeleteAsync(int id, int currentUserId);
 }

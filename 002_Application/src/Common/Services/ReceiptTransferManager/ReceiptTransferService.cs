@@ -53,9 +53,35 @@ namespace Application.Common.Services.ReceiptTransferManager
             }
         }
 
-        public Task<decimal> GetAccountBalanceAsync(int accountId, int currentUserId)
+        public async Task<decimal> GetAccountBalanceAsync(int accountId, int currentUserId)
         {
-            return Task.FromResult(0m);
+            // Debit rows (SignBestan false) add, credit rows subtract.
+            return await _context.AccDocumentDetails
+                .Where(d => d.HesabID == accountId)
+                .SumAsync(d => d.SignBestan ? -d.Price : d.Price);
+        }
+
+        public async Task<OperationResult<bool>> DeleteAsync(int id, int currentUserId)
+        {
+            var havaleh = await _context.Havalehs.FirstOrDefaultAsync(h => h.ID == id && h.CreatedUser == currentUserId);
+            if (havaleh == null)
+                return OperationResult<bool>.Fail(404, "دریافت حواله یافت نشد یا دسترسی ندارید.");
+
+            // The links hold the ids of the voucher rows; their voucher goes with them.
+            await using var transaction = await _context.Database.BeginTransactionAsync();
+            var links = await _context.AccDocumentHavalehs.Where(l => l.HavalaId == id).ToListAsync();
+            var detailIds = links.Select(l => l.AccDocumentId).ToList();
+            var documentIds = await _context.AccDocumentDetails.Where(d => detailIds.Contains(d.ID))
+                .Select(d => d.AccDocumentID).Distinct().ToListAsync();
+
+            await _context.AccDocumentDetails.Where(d => documentIds.Contains(d.AccDocumentID)).ExecuteDeleteAsync();
+            await _context.AccDocuments.Where(d => documentIds.Contains(d.ID)).ExecuteDeleteAsync();
+            _context.AccDocumentHavalehs.RemoveRange(links);
+            _context.Havalehs.Remove(havaleh);
+            await _context.SaveChangesAsync();
+            await transaction.CommitAsync();
+
+            return OperationResult<bool>.Success(true, "دریافت حواله با موفقیت حذف شد", 200);
         }
 
         public async Task<OperationResult<int>> SubmitAsync(SubmitReceiptTransferRequest request, int currentUserId)
@@ -282,7 +308,7 @@ namespace Application.Common.Services.ReceiptTransferManager
             return (bankHesabId.Value, bankInfo.HesabName ?? "", payerHesabName ?? "");
         }
 
-        private static string ToEnglishDigits(string value)
+        internal static string ToEnglishDigits(string value)
         {
             var sb = new StringBuilder(value.Length);
             foreach (var c in value)

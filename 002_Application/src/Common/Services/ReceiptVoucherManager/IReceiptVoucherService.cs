@@ -37,4 +37,7 @@ public interface IReceiptVoucherService
     /// پارامتر currentUserId از RAD App (CurrentUser) دریافت می‌شود.
     /// </summary>
     Task<OperationResult<ReceiptVoucherSubmitResultDto>> SubmitAsync(SubmitReceiptVoucherRequest request, int currentUserId);
+
+    /// <summary>حذف قبض دریافت کاربر با ردیف‌ها، سند حسابداری و ارتباط‌های آن.</summary>
+    Task<OperationResult<bool>> DeleteAsync(int id, int currentUserId);
 }
