@@ -22,6 +22,9 @@ public class AccountListItemDto
 
 public class AccountItemDto
 {
+    public int Id { get; set; }
+    public string Code { get; set; } = "";
+    public string Name { get; set; } = "";
 }
 
 public class BankAccountListItemDto
@@ -73,6 +76,22 @@ public class ReceiptVoucherSubmitResultDto
     public decimal TotalAmount { get; set; }
 }
 
+/// <summary>ریز حساب: ردیف‌ها به ترتیب تاریخ و سند با مانده جاری، جمع‌ها و مانده نهایی.</summary>
 public class LedgerDetailResultDto
 {
+    public List<LedgerDetailRowDto> Rows { get; set; } = [];
+    public decimal TotalDebit { get; set; }
+    public decimal TotalCredit { get; set; }
+    public decimal Balance { get; set; }
+}
+
+public class LedgerDetailRowDto
+{
+    public int DocumentId { get; set; }
+    public int DocumentNumber { get; set; }
+    public string Date { get; set; } = "";
+    public string Description { get; set; } = "";
+    public decimal Debit { get; set; }
+    public decimal Credit { get; set; }
+    public decimal Balance { get; set; }
 }

@@ -6,7 +6,7 @@ public interface ILedgerService
 {
     Task<List<FinancialYearItemDto>> GetFinancialYearsAsync();
     Task<List<AccountListItemDto>> GetAccountsAsync(int currentUserId);
-    Task<AccountItemDto> GetAccountAsync(int accountId);
+    Task<AccountItemDto?> GetAccountAsync(int accountId);
     /// <summary>
     /// financialYearId and both date bounds are nullable; the dates are strings, not DateTime.
     /// </summary>
