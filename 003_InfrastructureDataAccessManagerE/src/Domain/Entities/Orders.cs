@@ -67,15 +67,24 @@ public class StoreReceipt
 {
     public int ID { get; set; }
     public int Type { get; set; }
+    public string? ReceiptNumber { get; set; }
+    public string? RDate { get; set; }
+    public int? HesabID { get; set; }
+    public string? Desc { get; set; }
+    public int? FinancialYearId { get; set; }
     public int? CreatedUser { get; set; }
+    public string? CreatedTime { get; set; }
     public List<StoreReceiptDetail> Details { get; set; } = [];
 }
 
+/// <summary>ردیف رسید یا حواله انبار: کالا، واحد و مقدار (Value).</summary>
 [Table("StoreReceiptDetail")]
 public class StoreReceiptDetail
 {
     public int ID { get; set; }
     public int StoreReceiptID { get; set; }
+    public int KalaID { get; set; }
+    public int? UnitID { get; set; }
     public decimal Value { get; set; }
 }
 
