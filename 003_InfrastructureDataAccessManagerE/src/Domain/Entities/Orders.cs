@@ -17,15 +17,24 @@ public class Factor
     public decimal? TotalFactor { get; set; }
     public int? IsFastFood { get; set; }
     public int? SefareshNumber { get; set; }
+    public int? HesabId { get; set; }
+    public string? Desc { get; set; }
+    public int? FinancialYearId { get; set; }
     public int? CreatedUser { get; set; }
+    public string? CreatedTime { get; set; }
 }
 
+/// <summary>ردیف فاکتور: کالا، واحد و ضریب آن، مقدار (Value) و قیمت واحد.</summary>
 [Table("FactorDetail")]
 public class FactorDetail
 {
     public int ID { get; set; }
     public int FactorID { get; set; }
+    public int KalaID { get; set; }
+    public int? UnitID { get; set; }
+    public decimal? Ratio { get; set; }
     public decimal Value { get; set; }
+    public decimal Price { get; set; }
 }
 
 /// <summary>شماره سفارش روزانه فاکتور فست‌فود.</summary>
@@ -41,10 +50,15 @@ public class FactorMoreInfo
     public int ID { get; set; }
 }
 
+/// <summary>اضافات و کسورات فاکتور (تخفیف) از یک نوع TypeExtraFactor.</summary>
 [Table("ExtraFactor")]
 public class ExtraFactorEntity
 {
     public int Id { get; set; }
+    public int FactorID { get; set; }
+    public int TypeExtraFactorId { get; set; }
+    public int? HesabId { get; set; }
+    public decimal Price { get; set; }
 }
 
 /// <summary>نوع اضافات و کسورات فاکتور؛ Type 2 تخفیف است.</summary>
