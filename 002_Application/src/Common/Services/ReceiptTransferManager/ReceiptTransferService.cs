@@ -183,8 +183,7 @@ namespace Application.Common.Services.ReceiptTransferManager
                 // just the current financial year, and RNumberFinal is counted separately; with no
                 // documents both start at 1. Convert.ToInt32 is translated into the query, so
                 // every stored value must convert to an int or this read throws and rolls back.
-                var lastDocNumber = await _context.AccDocuments.MaxAsync(d => (int?)Convert.ToInt32(d.RNumber));
-                var lastDocNumberFinal = await _context.AccDocuments.MaxAsync(d => (int?)Convert.ToInt32(d.RNumberFinal));
+                var (rNumber, rNumberFinal) = await NextDocumentNumbersAsync(_context);
 
                 var accDocument = new AccDocument
                 {
@@ -195,8 +194,8 @@ namespace Application.Common.Services.ReceiptTransferManager
                     CreatedTime = claPersianDateTime,
                     CreatedUser = currentUserId,
                     FinancialYearId = lastFinancialYear.Id,
-                    RNumber = (lastDocNumber ?? 0) + 1,
-                    RNumberFinal = (lastDocNumberFinal ?? 0) + 1,
+                    RNumber = rNumber,
+                    RNumberFinal = rNumberFinal,
                     RDate = normalizedReceiptDate,
                     RTime = normalizedReceiptTime,
                     SubSystemID = HAVALEH_SUBSYSTEM_ID,
@@ -275,6 +274,14 @@ namespace Application.Common.Services.ReceiptTransferManager
                     currentUserId, receiptNumber);
                 return OperationResult<int>.Fail(500, $"خطای غیرمنتظره در ثبت دریافت حواله رخ داد: {ex.Message}");
             }
+        }
+
+        /// <summary>The next RNumber and RNumberFinal of an accounting document.</summary>
+        internal static async Task<(int rNumber, int rNumberFinal)> NextDocumentNumbersAsync(DataContext context)
+        {
+            var lastDocNumber = await context.AccDocuments.MaxAsync(d => (int?)Convert.ToInt32(d.RNumber));
+            var lastDocNumberFinal = await context.AccDocuments.MaxAsync(d => (int?)Convert.ToInt32(d.RNumberFinal));
+            return ((lastDocNumber ?? 0) + 1, (lastDocNumberFinal ?? 0) + 1);
         }
 
         private async Task<(int bankHesabId, string bankName, string payerHesabName)> ResolveBankInfoAsync(int bankId, int payerHesabId)

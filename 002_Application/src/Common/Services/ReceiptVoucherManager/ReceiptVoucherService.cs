@@ -217,8 +217,7 @@ namespace Application.Common.Services.ReceiptVoucherManager
 
                 // 2) سند حسابداری: بستانکار پرداخت‌کننده، بدهکار طرف‌حساب هر ردیف
                 var docDescription = $"قبض دریافت شماره {receiptNumber} {(string.IsNullOrEmpty(description) ? "" : "(" + description + ")")}".Trim();
-                var lastDocNumber = await _context.AccDocuments.MaxAsync(d => (int?)Convert.ToInt32(d.RNumber));
-                var lastDocNumberFinal = await _context.AccDocuments.MaxAsync(d => (int?)Convert.ToInt32(d.RNumberFinal));
+                var (rNumber, rNumberFinal) = await NextDocumentNumbersAsync(_context);
                 var accDocument = new AccDocument
                 {
                     State = "F",
@@ -228,8 +227,8 @@ namespace Application.Common.Services.ReceiptVoucherManager
                     CreatedTime = createdTime,
                     CreatedUser = currentUserId,
                     FinancialYearId = lastFinancialYear.Id,
-                    RNumber = (lastDocNumber ?? 0) + 1,
-                    RNumberFinal = (lastDocNumberFinal ?? 0) + 1,
+                    RNumber = rNumber,
+                    RNumberFinal = rNumberFinal,
                     RDate = date,
                     RTime = time,
                     SubSystemID = GHABZ_SUBSYSTEM_ID,
