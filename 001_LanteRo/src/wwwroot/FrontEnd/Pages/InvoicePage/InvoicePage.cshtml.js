@@ -73,10 +73,11 @@ Vue.createApp({
                 }, err => show(err.message, false));
             },
             submit() {
+                // Emptied quantities and prices go as 0, and a waybill's walk-in customer as 0, for the services' own checks.
                 const body = {
-                    id: state.id, customerAccountId: state.customerAccountId, date: state.date, description: state.description,
+                    id: state.id, customerAccountId: isWaybill() ? state.customerAccountId || 0 : state.customerAccountId, date: state.date, description: state.description,
                     isFastFood: state.isFastFood,
-                    lines: state.lines.map(l => ({ kalaId: l.kalaId, unitId: l.unitId, quantity: l.quantity, price: l.price })),
+                    lines: state.lines.map(l => ({ kalaId: l.kalaId, unitId: l.unitId, quantity: Number(l.quantity) || 0, price: Number(l.price) || 0 })),
                     discounts: state.discounts.filter(d => d.amount > 0).map(d => ({ typeId: d.id, amount: d.amount }))
                 };
                 const base = isWaybill() ? '/api/Waybill/' : '/api/InvoicePage/';

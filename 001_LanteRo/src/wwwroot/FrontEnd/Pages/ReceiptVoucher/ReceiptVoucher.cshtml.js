@@ -26,6 +26,8 @@ Vue.createApp({
 
         const api = StorageManager.api;
         const result = res => res.data.result;
+        // An emptied number input holds ''; it is sent as 0.
+        const num = value => Number(value) || 0;
         function show(message, ok) {
             state.message = message;
             state.messageClass = ok ? 'msg-success' : 'msg-error';
@@ -55,16 +57,23 @@ Vue.createApp({
                     .then(res => state.balance = res.data.balance, fail);
             },
             submitVoucher() {
-                api('/api/ReceiptVoucher/Submit', 'POST', state.voucher).then(res => {
+                const v = state.voucher;
+                const body = Object.assign({}, v, {
+                    cashAmount: num(v.cashAmount), depositAmount: num(v.depositAmount), discountAmount: num(v.discountAmount),
+                    cheques: v.cheques.map(c => Object.assign({}, c, { amount: num(c.amount) }))
+                });
+                api('/api/ReceiptVoucher/Submit', 'POST', body).then(res => {
                     show(res.message + ' (' + result(res).receiptNumber + ')', true);
-                    Object.assign(state.voucher, emptyVoucher());
+                    // The date input keeps the picked date, and so does the next voucher.
+                    Object.assign(state.voucher, emptyVoucher(), { receiptDate: v.receiptDate });
                     loadNumbers();
                 }, fail);
             },
             submitTransfer() {
-                api('/api/ReceiptTransfer/Submit', 'POST', state.transfer).then(res => {
+                const t = state.transfer;
+                api('/api/ReceiptTransfer/Submit', 'POST', Object.assign({}, t, { amount: num(t.amount) })).then(res => {
                     show(res.message + ' (' + result(res) + ')', true);
-                    Object.assign(state.transfer, emptyTransfer());
+                    Object.assign(state.transfer, emptyTransfer(), { receiptDate: t.receiptDate });
                     state.balance = 0;
                     loadNumbers();
                 }, fail);
