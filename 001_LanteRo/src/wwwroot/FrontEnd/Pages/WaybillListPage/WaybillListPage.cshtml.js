@@ -1,11 +1,14 @@
 Vue.createApp({
     setup() {
         const res = window.res || {};
+        const emptyFilters = () => ({ number: '', customer: '', status: '', dateFrom: '', dateTo: '', amountMin: null, amountMax: null });
+        // Each sortable column: the row field and the name of its header (ref name + 'Ref', icon + 'IconRef').
+        const sortColumns = [['number', 'thNumber'], ['date', 'thDate'], ['customer', 'thCustomer'], ['itemsCount', 'thItems'], ['amount', 'thAmount'], ['status', 'thStatus']];
         const state = Vue.reactive({
             res: res,
             rows: [],
             search: '',
-            filters: { number: '', customer: '', status: '', dateFrom: '', dateTo: '', amountMin: null, amountMax: null },
+            filters: emptyFilters(),
             sort: { field: '', dir: 1 }
         });
         const refNames = ['newBtnRef', 'searchInputRef', 'filterToggleRef', 'filterBadgeRef', 'listCountRef', 'filtersPanelRef',
@@ -76,12 +79,11 @@ Vue.createApp({
             el('filterBadgeRef').style.display = count ? '' : 'none';
             el('filtersSummaryRef').textContent = count ? count + ' ' + res.Ord_FiltersActive : '';
 
-            [['number', 'thNumber'], ['date', 'thDate'], ['customer', 'thCustomer'], ['itemsCount', 'thItems'], ['amount', 'thAmount'], ['status', 'thStatus']]
-                .forEach(([field, name]) => {
-                    const active = state.sort.field === field;
-                    el(name + 'Ref').classList.toggle('active', active);
-                    el(name + 'IconRef').textContent = active ? (state.sort.dir > 0 ? '↑' : '↓') : '⇅';
-                });
+            sortColumns.forEach(([field, name]) => {
+                const active = state.sort.field === field;
+                el(name + 'Ref').classList.toggle('active', active);
+                el(name + 'IconRef').textContent = active ? (state.sort.dir > 0 ? '↑' : '↓') : '⇅';
+            });
         }
 
         // The amount slider spans 0 to the largest amount listed.
@@ -120,7 +122,7 @@ Vue.createApp({
                 }
             },
             clearFilters() {
-                Object.assign(state.filters, { number: '', customer: '', status: '', dateFrom: '', dateTo: '', amountMin: null, amountMax: null });
+                Object.assign(state.filters, emptyFilters());
                 ['filterNumberRef', 'filterCustomerRef', 'filterStatusRef', 'filterDateFromRef', 'filterDateToRef', 'filterAmountMinRef', 'filterAmountMaxRef']
                     .forEach(name => el(name).value = '');
                 renderSlider();
@@ -149,12 +151,11 @@ Vue.createApp({
             bind('amountRangeMaxRef', 'input', e => { el('filterAmountMaxRef').value = e.target.value; amount('amountMax', e.target.value); });
             bind('clearFiltersRef', 'click', methods.clearFilters);
             bind('tableBodyRef', 'click', methods.onRowClick);
-            [['thNumberRef', 'number'], ['thDateRef', 'date'], ['thCustomerRef', 'customer'], ['thItemsRef', 'itemsCount'], ['thAmountRef', 'amount'], ['thStatusRef', 'status']]
-                .forEach(([name, field]) => bind(name, 'click', () => {
-                    state.sort.dir = state.sort.field === field ? -state.sort.dir : 1;
-                    state.sort.field = field;
-                    render();
-                }));
+            sortColumns.forEach(([field, name]) => bind(name + 'Ref', 'click', () => {
+                state.sort.dir = state.sort.field === field ? -state.sort.dir : 1;
+                state.sort.field = field;
+                render();
+            }));
             load();
         });
 
