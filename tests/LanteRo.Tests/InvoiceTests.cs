@@ -67,6 +67,7 @@ public class InvoiceTests
         Assert.Equal(HttpStatusCode.OK, update.StatusCode);
         Assert.Equal([sugar], read.GetProperty("lines").EnumerateArray().Select(l => l.GetProperty("kalaId").GetInt32()));
         Assert.Equal(150m, read.GetProperty("totalFactor").GetDecimal());
+        Assert.Equal(JsonValueKind.Null, read.GetProperty("lines")[0].GetProperty("unitId").ValueKind);
         Assert.Equal(HttpStatusCode.NotFound, othersDelete.StatusCode);
         Assert.Equal(HttpStatusCode.BadRequest, zero.StatusCode);
         Assert.Equal(HttpStatusCode.OK, (await owner.DeleteAsync($"api/InvoicePage/invoice/{id}")).StatusCode);

@@ -42,6 +42,18 @@ public class ReceiptTransferTests
         Assert.Equal(payer, details.Single(d => d.SignBestan).HesabID);
         Assert.Equal(bankLedger, details.Single(d => !d.SignBestan).HesabID);
         Assert.Equal(1500m, details.Single(d => !d.SignBestan).Price);
+
+        var together = await Task.WhenAll(Enumerable.Range(0, 4).Select(_ => _app.Client(7).PostAsJsonAsync("api/ReceiptTransfer/Submit", new
+        {
+            payerAccountId = payer, bankAccountId = bank, transferNumber = "457", receiptDate = "1405/09/22", amount = 10m
+        })));
+        var numbers = await Task.WhenAll(together.Select(async r => (await TestApp.Json(r)).GetProperty("data").GetProperty("result").GetInt32()));
+        var documentNumbers = await _app.Db(db => db.Havalehs.Where(h => h.HesabId == payer)
+            .Join(db.AccDocumentHavalehs, h => h.ID, l => l.HavalaId, (h, l) => l.AccDocumentId)
+            .Join(db.AccDocumentDetails, id => id, d => d.ID, (id, d) => d.AccDocumentID)
+            .Join(db.AccDocuments, id => id, d => d.ID, (id, d) => d.RNumber).Distinct().ToListAsync());
+        Assert.Equal(4, numbers.Distinct().Count());
+        Assert.Equal(5, documentNumbers.Count);
     }
 
     [Fact]

@@ -56,6 +56,14 @@ public class ReceiptVoucherTests
         Assert.Equal(rows.Where(r => r.SignBestan).Sum(r => r.Price), rows.Where(r => !r.SignBestan).Sum(r => r.Price));
         var balance = await TestApp.Json(await client.GetAsync($"api/ReceiptTransfer/GetAccountBalance?accountId={payer}"));
         Assert.Equal(-1000m, balance.GetProperty("data").GetProperty("balance").GetDecimal());
+
+        var together = await Task.WhenAll(Enumerable.Range(0, 4).Select(_ => client.PostAsJsonAsync("api/ReceiptVoucher/Submit", Voucher(payer, 50, 0))));
+        var numbers = await Task.WhenAll(together.Select(async r => (await TestApp.Json(r)).GetProperty("data").GetProperty("result").GetProperty("receiptNumber").GetInt32()));
+        var documentNumbers = await _app.Db(db => db.Ghabzs.Where(g => g.HesabId == payer)
+            .Join(db.AccDocumentFactorGhabzs, g => g.ID, l => l.GhabzID, (g, l) => l.AccDocumentID)
+            .Join(db.AccDocuments, id => id, d => d.ID, (id, d) => d.RNumber).Distinct().ToListAsync());
+        Assert.Equal(4, numbers.Distinct().Count());
+        Assert.Equal(5, documentNumbers.Count);
     }
 
     [Fact]

@@ -62,7 +62,7 @@ public class SettingListResolverService(IQueryContext context) : ISettingListRes
     {
         var unitId = await context.Set<KalaUnitView>()
             .Where(k => k.KalaID == kalaId && k.IsDefultUnit == 1)
-            .Select(k => (int)k.UnitID)
+            .Select(k => (int?)k.UnitID)
             .FirstOrDefaultAsync();
         return unitId;
     }

@@ -104,6 +104,9 @@ namespace Application.Common.Services.ReceiptTransferManager
             if (request.Amount <= 0)
                 return OperationResult<int>.Fail(400, "مبلغ باید بزرگ‌تر از صفر باشد");
 
+            // Held until this submit returns, after its commit, so two submissions never read the
+            // same highest receipt and document numbers.
+            using var numbering = await LockNumberingAsync();
             int receiptNumber;
             try
             {
@@ -274,6 +277,23 @@ namespace Application.Common.Services.ReceiptTransferManager
                     currentUserId, receiptNumber);
                 return OperationResult<int>.Fail(500, $"خطای غیرمنتظره در ثبت دریافت حواله رخ داد: {ex.Message}");
             }
+        }
+
+        private static readonly SemaphoreSlim NumberingLock = new(1, 1);
+
+        /// <summary>
+        /// Waits until no other receipt or transfer submit of this program is numbering; disposing the
+        /// result lets the next one in.
+        /// </summary>
+        internal static async Task<IDisposable> LockNumberingAsync()
+        {
+            await NumberingLock.WaitAsync();
+            return new NumberingRelease();
+        }
+
+        private sealed class NumberingRelease : IDisposable
+        {
+            public void Dispose() => NumberingLock.Release();
         }
 
         /// <summary>The next RNumber and RNumberFinal of an accounting document.</summary>

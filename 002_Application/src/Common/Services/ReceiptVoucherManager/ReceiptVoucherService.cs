@@ -143,6 +143,9 @@ namespace Application.Common.Services.ReceiptVoucherManager
             if (request.DiscountAmount > 0 && takhfif == null)
                 return Invalid("طرف‌حساب تخفیف پیش‌فرض تعریف نشده است؛ امکان ثبت مبلغ تخفیف وجود ندارد.");
 
+            // Held until this submit returns, after its commit, so two submissions never read the
+            // same highest receipt and document numbers.
+            using var numbering = await LockNumberingAsync();
             await using var transaction = await _context.Database.BeginTransactionAsync();
             try
             {
