@@ -505,11 +505,9 @@ namespace AspNetCoreGeneratedDocument
 </script>
 
 <div id=""app"" v-cloak>
-    <div id=""app"" v-cloak>
 
         <div id=""wt-dashboard"">
             
-            <div id=""wt-dashboard"">
                 <div class=""wt-container"">
 
                     <div class=""wt-header wt-fade-up"">
