@@ -1,4 +1,5 @@
 using System.Text;
+using Application.Common.Enums;
 using Application.Common.Helpers;
 using Application.Common.Models;
 using Application.Common.Services.InvoiceDocumentManager;
@@ -130,21 +131,20 @@ namespace Application.Common.Services.ReceiptTransferManager
                 return OperationResult<int>.Fail(500, $"خطا در محاسبه شماره قبض دریافت حواله: {ex.Message}");
             }
 
-            // The early returns at 106 and 108 leave without a commit, so disposing the
-            // transaction rolls back. Nothing has been written at that point anyway.
+            // The early returns for a missing or closed financial year leave without a commit, so
+            // disposing the transaction rolls back. Nothing has been written at that point anyway.
             await using var transaction = await _context.Database.BeginTransactionAsync();
             try
             {
                 var lastFinancialYear = await _settingListResolverService.GetLatestFinancialYearAsync();
                 if (lastFinancialYear == null)
                     return OperationResult<int>.Fail(400, "هیچ سال مالی‌ای در سیستم تعریف نشده است.");
-                if (lastFinancialYear.State == 0)
+                if (lastFinancialYear.State == FinancialYearState.Close)
                     return OperationResult<int>.Fail(400, "سال مالی بسته می باشد.");
 
                 // CreatedTime on both the transfer and the voucher uses the server's local clock
                 // converted to a Jalali string, while the transfer's Date comes from the request.
-                var now = DateTime.Now;
-                var claPersianDateTime = PersianDateHelper.ToJalaliDateTimeString(now);
+                var createdTime = PersianDateHelper.ToJalaliDateTimeString(DateTime.Now);
                 // The date, time and transfer number are normalised so the stored values always
                 // use ASCII digits. A null time is stored as an empty string.
                 var normalizedReceiptDate = ToEnglishDigits(request.ReceiptDate).Trim();
@@ -169,7 +169,7 @@ namespace Application.Common.Services.ReceiptTransferManager
                     Date = normalizedReceiptDate,
                     FinancialYearId = lastFinancialYear.Id,
                     CreatedUser = currentUserId,
-                    CreatedTime = claPersianDateTime,
+                    CreatedTime = createdTime,
                     Desc = description,
                     PricesID = 0,
                     RTime = normalizedReceiptTime,
@@ -194,7 +194,7 @@ namespace Application.Common.Services.ReceiptTransferManager
                     Description = docDescription,
                     DocumentType = 1,
                     Version = 1,
-                    CreatedTime = claPersianDateTime,
+                    CreatedTime = createdTime,
                     CreatedUser = currentUserId,
                     FinancialYearId = lastFinancialYear.Id,
                     RNumber = rNumber,
@@ -209,7 +209,7 @@ namespace Application.Common.Services.ReceiptTransferManager
                 await _context.SaveChangesAsync();
 
                 // ردیف بستانکار: پرداخت‌کننده
-                var debitDetail = new AccDocumentDetail
+                var creditDetail = new AccDocumentDetail
                 {
                     AccDocumentID = accDocument.ID,
                     HesabID = request.PayerAccountId,
@@ -219,7 +219,7 @@ namespace Application.Common.Services.ReceiptTransferManager
                     SignBestan = true
                 };
                 // ردیف بدهکار: بانک (حساب جاری)
-                var creditDetail = new AccDocumentDetail
+                var debitDetail = new AccDocumentDetail
                 {
                     AccDocumentID = accDocument.ID,
                     HesabID = bankHesabId,
@@ -230,8 +230,8 @@ namespace Application.Common.Services.ReceiptTransferManager
                 };
                 // Both rows carry the same Amount with opposite SignBestan, which keeps the
                 // voucher balanced; the payer row has SignBestan true.
-                _context.AccDocumentDetails.Add(debitDetail);
                 _context.AccDocumentDetails.Add(creditDetail);
+                _context.AccDocumentDetails.Add(debitDetail);
                 // Detail IDs are generated here; the link rows store each detail's ID in
                 // AccDocumentId, so this save must come before them.
                 await _context.SaveChangesAsync();
@@ -240,12 +240,12 @@ namespace Application.Common.Services.ReceiptTransferManager
                 _context.AccDocumentHavalehs.Add(new AccDocumentHavaleh
                 {
                     HavalaId = havaleh.ID,
-                    AccDocumentId = debitDetail.ID
+                    AccDocumentId = creditDetail.ID
                 });
                 _context.AccDocumentHavalehs.Add(new AccDocumentHavaleh
                 {
                     HavalaId = havaleh.ID,
-                    AccDocumentId = creditDetail.ID
+                    AccDocumentId = debitDetail.ID
                 });
                 await _context.SaveChangesAsync();
 
@@ -313,7 +313,7 @@ namespace Application.Common.Services.ReceiptTransferManager
                 .Select(b => new { b.ControlNaghdinegiId, b.HesabName })
                 .FirstOrDefaultAsync();
 
-            // This exception and the one at 243 are caught by the general catch in SubmitAsync,
+            // This exception and the one below are caught by the general catch in SubmitAsync,
             // which rolls back and returns a 500 with this message.
             if (bankInfo == null)
                 throw new InvalidOperationException("حساب جاری انتخاب‌شده یافت نشد");
