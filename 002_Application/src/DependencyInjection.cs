@@ -75,12 +75,6 @@ public static class DependencyInjection
         // lifetime is scoped.
         services.AddValidatorsFromAssemblies(new[] { Assembly.GetExecutingAssembly() });
 
-        var implementations = Assembly.GetExecutingAssembly().ExportedTypes
-                 .Where(type => type.IsClass && !type.IsAbstract &&
-                                type.Namespace != null &&
-                                type.Namespace.StartsWith("Application.Features")
-                                 );
-
         return services;
     }
 }

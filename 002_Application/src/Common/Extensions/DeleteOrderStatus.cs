@@ -2,6 +2,4 @@ using Domain.Entities;
 
 namespace Application.Common.Extensions;
 
-// ── Result type ──────────────────────────────────────────────────────────────
-
 public enum DeleteOrderStatus { Success, NotFound, InvalidDocType, Error }

@@ -110,7 +110,7 @@ public class InvoiceLookupService : IInvoiceLookupService
                     kv.Name,
                     kv.UnitName,
                     kv.Supply,
-                    ShowPrice = kps != null ? kps.PriceForush : (decimal?)null
+                    ShowPrice = kps != null ? kps.PriceForush : null
                 })
             .Distinct()
             .AsNoTracking()
@@ -203,19 +203,17 @@ public class InvoiceLookupService : IInvoiceLookupService
                 kv.Supply,
                 DefPrice = kv.PriceRecords
                     .Where(kps => kps.PriceID == priceTypeId)
-                    .Select(kps => (decimal?)kps.PriceForush)
+                    .Select(kps => kps.PriceForush)
                     .FirstOrDefault(),
                 ShowPrice = kv.PriceRecords
-                    .Select(kps => (decimal?)kps.PriceForush)
+                    .Select(kps => kps.PriceForush)
                     .FirstOrDefault()
             })
             .Distinct()
             .AsNoTracking()
             .ToListAsync();
 
-        var ids = products.Select(r => r.ID).ToList();
-
-        var idSet = ids.ToHashSet();
+        var ids = products.Select(r => r.ID).ToHashSet();
         var units = await _context.Set<KalaUnitView>()
             .AsNoTracking()
             .Select(u => new
@@ -228,7 +226,7 @@ public class InvoiceLookupService : IInvoiceLookupService
             })
             .ToListAsync();
         var defaultUnitByProduct = units
-            .Where(u => idSet.Contains(u.KalaID))
+            .Where(u => ids.Contains(u.KalaID))
             .GroupBy(u => u.KalaID)
             .ToDictionary(g => g.Key,
                 g => g.OrderByDescending(u => u.IsDefault).ThenBy(u => u.UnitId).FirstOrDefault());

@@ -60,11 +60,10 @@ public class SettingListResolverService(IQueryContext context) : ISettingListRes
 
     public async Task<int?> GetDefaultUnitIdAsync(int kalaId)
     {
-        var unitId = await context.Set<KalaUnitView>()
+        return await context.Set<KalaUnitView>()
             .Where(k => k.KalaID == kalaId && k.IsDefultUnit == 1)
             .Select(k => (int?)k.UnitID)
             .FirstOrDefaultAsync();
-        return unitId;
     }
 
     public async Task<int?> ResolveUnitIdAsync(int? requestedUnitId, int kalaId)
@@ -81,7 +80,7 @@ public class SettingListResolverService(IQueryContext context) : ISettingListRes
     {
         // The highest ID counts as the latest year. MaxAsync on a non-nullable int throws when the
         // table is empty.
-        return await context.Set<FinancialYear>().MaxAsync(f => (int)f.ID);
+        return await context.Set<FinancialYear>().MaxAsync(f => f.ID);
     }
 
     public async Task<FinancialYearItemDto?> GetLatestFinancialYearAsync()
@@ -103,10 +102,9 @@ public class SettingListResolverService(IQueryContext context) : ISettingListRes
     public async Task<decimal?> GetUnitRatioAsync(int unitId)
     {
         // This takes the RatioMaster of the first matching row, or null when the unit has no row.
-        var ratio = await context.Set<KalaUnitView>()
+        return await context.Set<KalaUnitView>()
             .Where(k => k.UnitID == unitId)
-            .Select(k => (decimal?)k.RatioMaster)
+            .Select(k => k.RatioMaster)
             .FirstOrDefaultAsync();
-        return ratio;
     }
 }

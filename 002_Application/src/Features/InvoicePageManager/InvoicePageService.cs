@@ -31,7 +31,7 @@ namespace Application.Features.InvoicePageManager
             return await _context.Set<GroupKala>()
                 .AsNoTracking()
                 .Where(g => _context.Set<SettingListView>().Any(s =>
-                    s.KSetProperties == "GroupListFast" && s.ListId == (long)g.ID))
+                    s.KSetProperties == "GroupListFast" && s.ListId == g.ID))
                 .OrderBy(g => g.ID)
                 .Select(g => new CategoryListItemDto
                 {
@@ -125,7 +125,7 @@ WHERE u.IsDefaultMaster = 1 AND u.IsRelatedPurches = 0
 
             // A null or non-positive ratio becomes 1, so 0 gives 1 and 12 stays 12. Only a flag of
             // exactly 1 marks the default.
-            var unitByKalaId = units
+            var productUnits = units
                 .Where(u => ids.Contains(u.KalaID))
                 .Select(u => new
                 {
@@ -139,7 +139,7 @@ WHERE u.IsDefaultMaster = 1 AND u.IsRelatedPurches = 0
 
             // For each product the flagged unit wins, otherwise the lowest UnitId. For example,
             // units 3 and 5 with 5 flagged pick 5.
-            var defaultUnitByProduct = unitByKalaId
+            var defaultUnitByProduct = productUnits
                 .GroupBy(u => u.KalaID)
                 .ToDictionary(
                     g => g.Key,

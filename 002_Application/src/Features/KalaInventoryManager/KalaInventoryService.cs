@@ -21,19 +21,18 @@ namespace Application.Features.KalaInventoryManager
         {
             // Only groups whose ID is listed as a ListId under the GroupListFast setting are
             // returned. Any keeps each group once, even if the setting lists it twice.
-            var query = _context.GroupKalas
+            return await _context.GroupKalas
                 .AsNoTracking()
                 .Where(g => _context.SettingListViews.Any(s =>
-                    s.KSetProperties == "GroupListFast" && s.ListId == (long)g.ID))
+                    s.KSetProperties == "GroupListFast" && s.ListId == g.ID))
                 .OrderBy(g => g.ID)
                 .Select(g => new KalaInventoryCategoryDto
                 {
                     Id = g.ID,
                     Code = g.Code ?? "",
                     Name = g.Name ?? ""
-                });
-
-            return await query.ToListAsync();
+                })
+                .ToListAsync();
         }
 
         /// <summary>

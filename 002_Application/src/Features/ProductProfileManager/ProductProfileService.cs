@@ -59,7 +59,7 @@ public class ProductProfileService : IProductProfileService
                     x.kv.UnitName,
                     x.kv.Supply,
                     x.kv.BarCode,
-                    PriceForush = kpv != null ? kpv.PriceForush : (decimal?)null
+                    PriceForush = kpv != null ? kpv.PriceForush : null
                 })
             .FirstOrDefaultAsync();
 

@@ -35,19 +35,19 @@ public class CreateDocumentValidator : AbstractValidator<CreateDocumentRequest>
 }
 
 public class CreateDocumentHandler(
-    IFileDocumentService uploadDocument) : IRequestHandler<CreateDocumentRequest, CreateDocumentResult>
+    IFileDocumentService documentService) : IRequestHandler<CreateDocumentRequest, CreateDocumentResult>
 {
     public async Task<CreateDocumentResult> Handle(CreateDocumentRequest request, CancellationToken cancellationToken)
     {
-        // The ! on the first three values rests on the validator. Description and CreatedById may
+        // The ! on these three values rests on the validator. Description and CreatedById may
         // still reach the service as null.
-        var documentName = await uploadDocument.UploadAsync(
+        var documentName = await documentService.UploadAsync(
             request.OriginalFileName!,
             request.Extension!,
             request.Data!,
             request.Size,
-            request.Description!,
-            request.CreatedById!,
+            request.Description,
+            request.CreatedById,
             cancellationToken);
 
         return new CreateDocumentResult

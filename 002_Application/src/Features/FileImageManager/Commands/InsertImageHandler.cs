@@ -35,19 +35,19 @@ public class CreateImageValidator : AbstractValidator<CreateImageRequest>
 }
 
 public class CreateImageHandler(
-    IFileImageService uploadImage) : IRequestHandler<CreateImageRequest, CreateImageResult>
+    IFileImageService imageService) : IRequestHandler<CreateImageRequest, CreateImageResult>
 {
     public async Task<CreateImageResult> Handle(CreateImageRequest request, CancellationToken cancellationToken)
     {
-        // The ! on the first three values rests on the validator. Description and CreatedById may
+        // The ! on these three values rests on the validator. Description and CreatedById may
         // still reach the service as null.
-        var imageName = await uploadImage.UploadAsync(
+        var imageName = await imageService.UploadAsync(
             request.OriginalFileName!,
             request.Extension!,
             request.Data!,
             request.Size,
-            request.Description!,
-            request.CreatedById!,
+            request.Description,
+            request.CreatedById,
             cancellationToken);
 
         return new CreateImageResult
