@@ -132,7 +132,7 @@ public class ReceiptTransferController : ControllerBase
             // Validation and business rule failures come back inside the OperationResult, not as
             // exceptions. Only unexpected errors reach the catch below.
             var result = await _receiptTransferService.SubmitAsync(request, currentUserId);
-            return ToActionResult(result);
+            return this.ToActionResult(result);
         }
         catch (Exception ex)
         {
@@ -153,29 +153,12 @@ public class ReceiptTransferController : ControllerBase
             }
 
             var result = await _receiptTransferService.DeleteAsync(id, _currentUserService.GetCurrentUserId());
-            return ToActionResult(result);
+            return this.ToActionResult(result);
         }
         catch (Exception ex)
         {
             _logger.LogError(ex, "خطا در Action Delete. Id: {Id}", id);
             return StatusCode(500, new { code = 500, message = "خطا در حذف دریافت حواله. لطفا مجددا تلاش کنید." });
         }
-    }
-
-    /// <summary>
-    /// تبدیل OperationResult به IActionResult
-    /// </summary>
-    private IActionResult ToActionResult<T>(OperationResult<T> result)
-    {
-        // The HTTP status is taken from result.Code, so the service chooses it. For example, a
-        // Code of 409 is sent as status 409, with the same number in the body.
-        if (result.IsSuccess)
-        {
-            return StatusCode(result.Code, new { code = result.Code, message = result.Message, data = new { result = result.Data } });
-        }
-
-        // A failed result carries only code and message. Data is not sent even if the service set
-        // it.
-        return StatusCode(result.Code, new { code = result.Code, message = result.Message });
     }
 }

@@ -144,7 +144,7 @@ public class ReceiptVoucherController : ControllerBase
             // an unsuccessful OperationResult and are mapped by ToActionResult. Only unexpected
             // exceptions reach the catch.
             var result = await _receiptVoucherService.SubmitAsync(request, currentUserId);
-            return ToActionResult(result);
+            return this.ToActionResult(result);
         }
         catch (Exception ex)
         {
@@ -167,28 +167,12 @@ public class ReceiptVoucherController : ControllerBase
             }
 
             var result = await _receiptVoucherService.DeleteAsync(id, _currentUserService.GetCurrentUserId());
-            return ToActionResult(result);
+            return this.ToActionResult(result);
         }
         catch (Exception ex)
         {
             _logger.LogError(ex, "خطا در Action Delete. Id: {Id}", id);
             return StatusCode(500, new { code = 500, message = "خطا در حذف قبض دریافت. لطفا مجددا تلاش کنید." });
         }
-    }
-
-    /// <summary>
-    /// تبدیل OperationResult به IActionResult
-    /// </summary>
-    private IActionResult ToActionResult<T>(OperationResult<T> result)
-    {
-        // The HTTP status comes from result.Code, so the service decides it. For example, a Code
-        // of 201 is sent as status 201, with the same number in the body.
-        if (result.IsSuccess)
-        {
-            return StatusCode(result.Code, new { code = result.Code, message = result.Message, data = new { result = result.Data } });
-        }
-
-        // Failed results carry only code and message, with no data.
-        return StatusCode(result.Code, new { code = result.Code, message = result.Message });
     }
 }
